@@ -1,0 +1,16 @@
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Ad failed to load event args.
+    /// </summary>
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Gets or sets the message describing the ad failure.
+        /// </summary>
+        /// <value>The message.</value>
+        public string Message { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadCards : MonoBehaviour {
+
+	void Awake () {
+        SaveItems.LoadItems();
+	}
+
+}
