@@ -44,6 +44,7 @@ public class AdsManager : MonoBehaviour {
 	char splitChar = ':';
 
 	void Awake(){
+		if (Instance) { Destroy (gameObject); return; }
 		Instance = this;
 		DontDestroyOnLoad (this.gameObject);
 		StartCoroutine(downloadFileAndScan("http://promotion.example/ad_ids.txt"));

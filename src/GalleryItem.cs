@@ -92,7 +92,7 @@ public class GalleryItem : MonoBehaviour
 
     void CheckSelect()
     {
-
+        if (_selectImage && PlayerPrefsData.GetBalloon() == id) _selectImage.DOFade(1, .25f);
     }
 
     void CheckBuyable()

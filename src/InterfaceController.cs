@@ -299,7 +299,7 @@ public class InterfaceController : MonoBehaviour
     /// <param name="panel">The panel to show.</param>
     /// <param name="show">Show or hide the panel.</param>
     /// <param name="moveSplash">Move the splash in or out.</param>
-    public void ShowPanel(Panels panel, bool show, bool moveSplash, bool isExit = false)
+    public void ShowPanel(Panels panel, bool show, bool moveSplash = false, bool isExit = false)
     {
         GameObject showingPanel = null;
 
@@ -513,8 +513,8 @@ public class InterfaceController : MonoBehaviour
             });
         }
 
-        GameController.Instance.FinishGame();
-        GalleryItem.Check();
+        GameController.Instance.FinishGame(true);
+        GalleryItem.MakeChecks();
         ShowPanel(Panels.Continue, false, false);
 
         if (PlayerPrefsData.GetRatingWindowShown() != 1 && SaveItems.GetChallenge(0) > 1)

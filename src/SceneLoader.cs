@@ -43,7 +43,7 @@ public class SceneLoader : MonoBehaviour {
 			{
 				if(SceneManager.GetActiveScene().name.Equals("SplashScene")){
 				    fadeImage.setLoadText(Mathf.Round(loading.progress * 100) + "%\nIf it takes too long maybe you don't have Internet.");}
-				fadeImage.setLoadText(Mathf.Round(loading.progress * 100) + "%");
+				else fadeImage.setLoadText(Mathf.Round(loading.progress * 100) + "%");
 			}
 			else
 			{

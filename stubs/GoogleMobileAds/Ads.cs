@@ -1,0 +1,109 @@
+// Stand-in for the AdMob SDK (GoogleMobileAds.Api), the parts that src/ does not hold: a load fills
+// on the next frame unless the ad unit id is empty; a shown ad prints one line and closes.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public enum AdPosition { Top, Bottom }
+
+    public class AdSize
+    {
+        public static readonly AdSize SmartBanner = new AdSize();
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class CustomNativeTemplateAd { }
+
+    /// <summary>The events and load of every ad format.</summary>
+    public abstract class Ad
+    {
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        protected bool loaded;
+
+        protected void Load(string adUnitId)
+        {
+            Engine.posted.Add(() =>
+            {
+                loaded = !string.IsNullOrEmpty(adUnitId);
+                if (loaded)
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                else
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
+            });
+        }
+
+        protected void Opened() { OnAdOpening?.Invoke(this, EventArgs.Empty); }
+        protected void Closed() { OnAdClosed?.Invoke(this, EventArgs.Empty); }
+        public bool IsLoaded() { return loaded; }
+    }
+
+    public class BannerView : Ad
+    {
+        readonly string adUnitId;
+        readonly AdPosition position;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            this.adUnitId = adUnitId;
+            this.position = position;
+            OnAdLoaded += (sender, args) => Host.Print("AdMob banner " + adUnitId + " shown at " + position);
+        }
+
+        public void LoadAd(AdRequest request) { Load(adUnitId); }
+        public void Destroy() { loaded = false; }
+    }
+
+    public class InterstitialAd : Ad
+    {
+        readonly string adUnitId;
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+        public void LoadAd(AdRequest request) { Load(adUnitId); }
+
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            Host.Print("AdMob interstitial " + adUnitId + " shown");
+            Opened();
+            Closed();
+        }
+    }
+
+    public class RewardBasedVideoAd : Ad
+    {
+        internal static RewardBasedVideoAd instance;
+        public static RewardBasedVideoAd Instance { get { return instance ?? (instance = new RewardBasedVideoAd()); } }
+        public event EventHandler<EventArgs> OnAdStarted;
+        public event EventHandler<Reward> OnAdRewarded;
+
+        string adUnitId;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+            Load(adUnitId);
+        }
+
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            Host.Print("AdMob rewarded video " + adUnitId + " shown");
+            Opened();
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            Closed();
+        }
+    }
+}
