@@ -304,7 +304,7 @@ public static class Scenes
         Btn("Aim", shooter.transform, shoter.Aim);
         var shooterArrow = Go("Arrow", shooter.transform, 0, 3);
 
-        Enemy("Enemy", false, 0, 16, new Vector3(0, 0, 8), new Vector3(0, 0, 20));
+        Enemy("Enemy", false, 0, 16, new Vector3(0, 0, 4), new Vector3(0, 0, 20));
         var level = Level(0, new[] { Stop("Stop1", 53, 20, 2), Stop("Stop2", 53, 40, 2) }, new[] { busArrow, shooterArrow, truckArrow });
         Host.Set(shoter, "RedImage", Img("RedImage", level.continuePanel.transform.parent, 0));
     }
@@ -320,7 +320,7 @@ public static class Scenes
         Btn("Camera", dino.transform, movement.SwitchCamera);
         var arrows = new[] { Go("Arrow0", dino.transform, 0, 4), Go("Arrow1", dino.transform, 0, 4), Go("Arrow2", dino.transform, 0, 4) };
         Level(1, new[] { Stop("Stop1", 0, 30, 0) }, arrows, dino);
-        Enemy("Person", true, 6, 14, new Vector3(6, 0, 8), new Vector3(6, 0, 20));
+        Enemy("Person", true, 4, 14, new Vector3(4, 0, 4), new Vector3(4, 0, 20));
         var trozo = Go("Trozo", null, -5, 0, 10);
         trozo.tag = "Trozo";
         Add<Trozo>(trozo, "particles", new[] { Go("Dust", trozo.transform, active: false), Go("Sparks", trozo.transform, active: false) });
