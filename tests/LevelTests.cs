@@ -98,6 +98,7 @@ public class LevelTests
         Play.Do("click PlayDino", "wait 0.5");
         Assert.Equal("Level1", Play.Scene);
         Assert.Equal(1, Play.Count("Play Games: signed in"));
+        Assert.Equal(1, Play.Count("AdMob banner bus_banner shown at Bottom"));
         var animator = Play.Get<Animator>("Dino");
         Assert.Equal(new[] { "Rugido" }, animator.triggers);
         Assert.Equal(1, Play.Count("Sound: bocina"));

@@ -123,33 +123,30 @@ namespace DG.Tweening
             });
         }
 
+        static Tween To(Transform target, Vector3 from, Vector3 endValue, float duration, Action<Vector3> set)
+        {
+            return DOTween.Add(target, duration, t => set(from + (endValue - from) * t));
+        }
+
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            var from = target.position;
-            return DOTween.Add(target, duration, t => target.position = from + (endValue - from) * t);
+            return To(target, target.position, endValue, duration, v => target.position = v);
         }
 
         public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            var from = target.localPosition;
-            return DOTween.Add(target, duration, t => target.localPosition = from + (endValue - from) * t);
+            return To(target, target.localPosition, endValue, duration, v => target.localPosition = v);
         }
 
         public static Tween DOLocalMoveZ(this Transform target, float endValue, float duration)
         {
-            float from = target.localPosition.z;
-            return DOTween.Add(target, duration, t =>
-            {
-                var p = target.localPosition;
-                p.z = from + (endValue - from) * t;
-                target.localPosition = p;
-            });
+            var from = target.localPosition;
+            return To(target, from, new Vector3(from.x, from.y, endValue), duration, v => target.localPosition = new Vector3(target.localPosition.x, target.localPosition.y, v.z));
         }
 
         public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            var from = target.localScale;
-            return DOTween.Add(target, duration, t => target.localScale = from + (endValue - from) * t);
+            return To(target, target.localScale, endValue, duration, v => target.localScale = v);
         }
 
         public static Tween DOLocalRotate(this Transform target, Vector3 endValue, float duration)

@@ -41,7 +41,17 @@ namespace GoogleMobileAds.Api
             });
         }
 
-        protected void Opened() { OnAdOpening?.Invoke(this, EventArgs.Empty); }
+        /// <summary>Shows a loaded ad: prints it and raises OnAdOpening.</summary>
+        protected bool Open(string what)
+        {
+            if (!loaded)
+                return false;
+            loaded = false;
+            Host.Print("AdMob " + what + " shown");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
         protected void Closed() { OnAdClosed?.Invoke(this, EventArgs.Empty); }
         public bool IsLoaded() { return loaded; }
     }
@@ -70,12 +80,8 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (!loaded)
-                return;
-            loaded = false;
-            Host.Print("AdMob interstitial " + adUnitId + " shown");
-            Opened();
-            Closed();
+            if (Open("interstitial " + adUnitId))
+                Closed();
         }
     }
 
@@ -96,11 +102,8 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (!loaded)
+            if (!Open("rewarded video " + adUnitId))
                 return;
-            loaded = false;
-            Host.Print("AdMob rewarded video " + adUnitId + " shown");
-            Opened();
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             Closed();

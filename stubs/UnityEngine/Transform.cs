@@ -80,18 +80,12 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            var q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-                localRotation = localRotation * q;
-            else
-                rotation = q * rotation;
-        }
+        public void Rotate(Vector3 eulers, Space relativeTo) { Turn(Quaternion.Euler(eulers), relativeTo); }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        public void Rotate(Vector3 axis, float angle, Space relativeTo) { Turn(Quaternion.AngleAxis(angle, axis), relativeTo); }
+
+        void Turn(Quaternion q, Space relativeTo)
         {
-            var q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self)
                 localRotation = localRotation * q;
             else
