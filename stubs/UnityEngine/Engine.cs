@@ -19,20 +19,20 @@ namespace UnityEngine
         internal static List<Action> posted = new List<Action>();
         internal static List<(Object target, float at)> doomed = new List<(Object, float)>();
         internal static List<MonoBehaviour> asleep;
-        internal static float time, unscaledTime;
+        internal static float time;
         internal static int frame;
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         internal static void Reset()
         {
-            objects = new List<GameObject>();
-            behaviours = new List<MonoBehaviour>();
-            routines = new List<Coroutine>();
+            objects.Clear();
+            behaviours.Clear();
+            routines.Clear();
             invokes.Clear();
             posted.Clear();
             doomed.Clear();
             asleep = null;
-            time = unscaledTime = 0;
+            time = 0;
             frame = 0;
         }
 
@@ -274,7 +274,6 @@ namespace UnityEngine
         {
             WWW.AwaitPending();
             time += Time.deltaTime;
-            unscaledTime += 0.02f;
             frame++;
 
             foreach (var b in behaviours.ToList())
@@ -341,7 +340,7 @@ namespace UnityEngine
         public static float deltaTime { get { return 0.02f * timeScale; } }
     }
 
-    public enum KeyCode { None, A, D, O, S, W, Space, Escape, Mouse0, Mouse1, Mouse2 }
+    public enum KeyCode { None, A, D, O, S, W, Escape, Mouse0 }
 
     public static class Input
     {

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
@@ -19,10 +19,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange)
-                velocity += mode == ForceMode.Impulse ? force / mass : force;
-            else
-                velocity += (mode == ForceMode.Force ? force / mass : force) * Time.fixedDeltaTime;
+            velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
         }
     }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal int scene;
         public float progress;
         public bool allowSceneActivation = true;
-        public bool isDone;
     }
 }
 
@@ -20,7 +19,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -59,7 +57,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene()
         {
-            return new Scene { name = active < 0 ? "" : scenes[active].name, buildIndex = active };
+            return new Scene { name = active < 0 ? "" : scenes[active].name };
         }
 
         internal static void EndOfFrame()
@@ -71,7 +69,6 @@ namespace UnityEngine.SceneManagement
                 {
                     loading.Remove(operation);
                     operation.progress = 1f;
-                    operation.isDone = true;
                     pending = operation.scene;
                 }
             }
