@@ -27,10 +27,15 @@ namespace DG.Tweening
         public Tween SetEase(Ease ease) { return this; }
         public Tween SetEase(Ease ease, float overshoot) { return this; }
 
-        internal void Complete()
+        internal void Drop()
         {
             done = true;
             DOTween.tweens.Remove(this);
+        }
+
+        internal void Complete()
+        {
+            Drop();
             if (target is UnityEngine.Object o && !o)
                 return;
             UnityEngine.Engine.Run(() =>
@@ -75,8 +80,7 @@ namespace DG.Tweening
                     continue;
                 if (t.target is UnityEngine.Object o && !o)
                 {
-                    t.done = true;
-                    tweens.Remove(t);
+                    t.Drop();
                     continue;
                 }
                 t.elapsed += t.unscaled ? unscaledDeltaTime : deltaTime;
@@ -93,10 +97,7 @@ namespace DG.Tweening
                 if (complete)
                     t.Complete();
                 else
-                {
-                    t.done = true;
-                    tweens.Remove(t);
-                }
+                    t.Drop();
         }
     }
 

@@ -87,11 +87,10 @@ namespace UnityEngine
         {
             if (active == value)
                 return;
-            bool was = activeInHierarchy;
-            if (!value)
+            if (!value && activeInHierarchy)
                 foreach (var go in Tree(false).ToList())
                     foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
-                        if (was) Engine.Deactivated(b);
+                        Engine.Deactivated(b);
             active = value;
             if (value && activeInHierarchy)
                 foreach (var go in Tree(false).ToList())
@@ -136,7 +135,7 @@ namespace UnityEngine
             for (var t = transform; t != null; t = t.parent)
             {
                 var c = t.gameObject.GetComponent<T>();
-                if (c != null && !c.Equals(null))
+                if (c != null)
                     return c;
             }
             return default(T);

@@ -212,7 +212,7 @@ namespace UnityEngine
                 behaviours.Remove(b);
                 routines.RemoveAll(r => r.owner == (object)b);
             }
-            if (target is Component component && !(target is Transform && component.gameObject))
+            if (target is Component component && !(target is Transform))
                 component.gameObject.components.Remove(component);
             target.destroyed = true;
         }
