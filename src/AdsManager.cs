@@ -402,6 +402,7 @@ public class AdsManager : MonoBehaviour {
 			break;
 		case rewardType.coins:
 			FacebookManager.RegisterRewardSuccess (FacebookManager.coins);
+			GalleryItem.MakeChecks ();
 			break;
 		case rewardType.truck1:
 			SaveItems.AddCards (1, 1);

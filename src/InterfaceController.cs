@@ -152,7 +152,7 @@ public class InterfaceController : MonoBehaviour
 					if (panelOpen)
 						ShowPanel(showingPanelType, false, true);
 					else
-						ShowPanel(Panels.Exit, !exitPanelOpen, true);
+						ShowPanel(Panels.Exit, !exitPanelOpen, true, true);
 				}
 			}
         }
@@ -212,14 +212,14 @@ public class InterfaceController : MonoBehaviour
 
         // Exit buttons
         if (ExitButton)
-            ExitButton.onClick.AddListener(() => { ShowPanel(Panels.Exit, !exitPanelOpen, true); });
+            ExitButton.onClick.AddListener(() => { ShowPanel(Panels.Exit, !exitPanelOpen, true, true); });
         if (ExitYesButton)
         {
-            ExitYesButton.onClick.AddListener(() => { ShowPanel(Panels.Exit, false, true); });
+            ExitYesButton.onClick.AddListener(() => { ShowPanel(Panels.Exit, false, true, true); });
             ExitYesButton.onClick.AddListener(Quit);
         }
         if (ExitNoButton)
-            ExitNoButton.onClick.AddListener(() => { ShowPanel(Panels.Exit, false, true); });
+            ExitNoButton.onClick.AddListener(() => { ShowPanel(Panels.Exit, false, true, true); });
 
         // Open panel buttons
         if (OpenChallengesPanel)
@@ -255,7 +255,8 @@ public class InterfaceController : MonoBehaviour
         CrossAdInterstitial.gameObject.SetActive(show);
         CrossAdInterstitial.raycastTarget = show;
 
-        FacebookManager.RegisterAnalytic(FacebookManager.cross_interstitial_show);
+        if (show)
+            FacebookManager.RegisterAnalytic(FacebookManager.cross_interstitial_show);
 
         if (!show)
         {

@@ -23,7 +23,12 @@ public class MenuTests
         Play.Do("tap Escape", "wait 1.5");
         Assert.True(Play.Find("CrossAdExitPanel").activeSelf);
         Assert.Equal(ads + 1, Play.Count("interstitial bus_"));
+        Assert.Equal(1, Play.Count("Facebook event: cross_exit_show 1"));
         Play.Do("tap Escape", "wait 1.5");
+        Assert.False(Play.Find("CrossAdExitPanel").activeSelf);
+        Play.Do("click Exit", "wait 1.5");
+        Assert.True(Play.Find("CrossAdExitPanel").activeSelf);
+        Play.Do("click Exit", "wait 1.5");
         Assert.False(Play.Find("CrossAdExitPanel").activeSelf);
         Play.Do("click Exit", "wait 1.5", "click ExitYes");
         Assert.True(Host.quitting);
@@ -114,6 +119,10 @@ public class MenuTests
         Assert.False(Play.Find("Truck/Buy").activeSelf);
         Play.Do("click Truck", "wait 1.5");
         Assert.Equal(2, PlayerPrefsData.GetBalloon());
+        Play.Do("click CloseChallenges", "wait 1.5", "click Store", "wait 1.5", "click Video", "click CloseStore", "wait 1.5");
+        Play.Do("click Gallery", "wait 1.5", "click Shooter/Buy");
+        Assert.Equal(30, PlayerPrefsData.GetCoins());
+        Assert.Equal(1, SaveItems.GetCards(1));
     }
 
     [Fact]

@@ -174,6 +174,7 @@ public class ServiceTests
         Assert.Equal(1, Play.Count("Open URL: market://details?id=com.example.racing"));
         Play.Do("tap Escape", "wait 0.1");
         Assert.False(Play.Find("CrossAdInterstitial").activeSelf);
+        Assert.Equal(1, Play.Count("cross_interstitial_show"));
         Assert.Equal(1, Play.Count("AdMob banner bus_banner shown at Bottom"));
     }
 
