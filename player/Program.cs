@@ -21,7 +21,7 @@ public static class Program
             Application.Quit();
     }
 
-    /// <summary>wait SECONDS, down KEY, up KEY, tap KEY, click OBJECT, show OBJECT, quit.</summary>
+    /// <summary>wait SECONDS, down KEY, up KEY, tap KEY, swipe DX, click OBJECT, show OBJECT, quit.</summary>
     public static void Execute(string line)
     {
         var words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -66,16 +66,20 @@ public static class Program
                     Host.Frame();
                 }
                 return;
+            case "swipe":
+                Host.SetMouseX(float.Parse(argument, CultureInfo.InvariantCulture));
+                return;
             case "quit":
                 Application.Quit();
                 return;
         }
-        Console.WriteLine("Commands: wait SECONDS, down KEY, up KEY, tap KEY, click OBJECT, show OBJECT, quit");
+        Console.WriteLine("Commands: wait SECONDS, down KEY, up KEY, tap KEY, swipe DX, click OBJECT, show OBJECT, quit");
     }
 
     static void Show(GameObject go)
     {
-        Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position);
+        Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position
+            + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale);
         foreach (var graphic in go.GetComponentsInChildren<Graphic>(true))
             Console.WriteLine("  " + graphic.name + (graphic is Text text ? " \"" + text.text + "\"" : "")
                 + " alpha " + graphic.color.a.ToString("0.00", CultureInfo.InvariantCulture)

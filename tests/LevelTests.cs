@@ -130,6 +130,9 @@ public class LevelTests
         Play.Do("click Shoot", "wait 1");
         Assert.Equal(3, Play.Count("Sound: bocina"));
         Assert.True(Play.Find("Complete").activeSelf);
+        Level("Level0", 1);
+        Play.Do("wait 9", "click Shoot", "wait 0.6", "click Shoot", "wait 0.6", "click Shoot", "wait 0.6");
+        Assert.Equal("1/1", Play.Get<Text>("Counter").text);
     }
 
     [Fact]
@@ -189,14 +192,13 @@ public class LevelTests
         Level("Level0");
         var camera = Play.Find("Bus/Camera0").transform;
         var start = camera.localPosition;
-        Host.SetMouseX(1);
-        Play.Do("down Mouse0", "wait 2");
+        Play.Do("down Mouse0", "swipe 1", "wait 2");
         Assert.True(Vector3.Distance(camera.localPosition, start) > 0.1f);
         var swiped = camera.localPosition;
         Host.pointerOverUI = true;
         Play.Do("wait 0.5");
         Assert.Equal(swiped, camera.localPosition);
-        Play.Do("up Mouse0", "wait 1.5");
+        Play.Do("swipe 0", "up Mouse0", "wait 1.5");
         Assert.Equal(start.x, camera.localPosition.x, 3);
     }
 

@@ -121,7 +121,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void AnEmptyBannerIdFallsBackToTheOtherNetwork()
+    public void AnEmptyBannerIdFallsBackToTheOtherNetworkAndOfflineNoBannerLoads()
     {
         string www = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         string stubs = new Uri(Play.Www).LocalPath;
@@ -135,6 +135,10 @@ public class ServiceTests
         Play.Do("click Close", "wait 6");
         Assert.Equal(1, Play.Count("Audience Network banner bus_fb_banner shown at BOTTOM"));
         Assert.Equal(0, Play.Count("AdMob banner"));
+        Play.Start(online: false);
+        Play.Do("click PlayDino", "wait 1");
+        Assert.Equal(1, Play.Count("Error cargando banner de FB No network"));
+        Assert.Equal(0, Play.Count("shown at"));
     }
 
     [Fact]

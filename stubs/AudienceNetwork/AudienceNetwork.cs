@@ -1,5 +1,5 @@
 // Stand-in for the Audience Network SDK: a load fills on the next frame unless the placement id is
-// empty; a shown ad prints one line, and a shown interstitial then closes.
+// empty or there is no network; a shown ad prints one line, and a shown interstitial then closes.
 using System;
 using UnityEngine;
 
@@ -22,8 +22,9 @@ namespace AudienceNetwork
         {
             Engine.posted.Add(() =>
             {
-                if (string.IsNullOrEmpty(placementId))
-                    adViewDidFailWithError?.Invoke("No placement id");
+                string error = Error(placementId);
+                if (error != null)
+                    adViewDidFailWithError?.Invoke(error);
                 else
                     AdViewDidLoad?.Invoke();
             });
@@ -33,6 +34,14 @@ namespace AudienceNetwork
         {
             Host.Print("Audience Network banner " + placementId + " shown at " + position);
             return true;
+        }
+
+        /// <summary>Why a load fails: no placement id or no network; null when it fills.</summary>
+        internal static string Error(string placementId)
+        {
+            if (string.IsNullOrEmpty(placementId))
+                return "No placement id";
+            return Application.internetReachability == NetworkReachability.NotReachable ? "No network" : null;
         }
 
         public void DisableAutoRefresh() { }
@@ -53,11 +62,12 @@ namespace AudienceNetwork
         {
             Engine.posted.Add(() =>
             {
-                loaded = !string.IsNullOrEmpty(placementId);
+                string error = AdView.Error(placementId);
+                loaded = error == null;
                 if (loaded)
                     InterstitialAdDidLoad?.Invoke();
                 else
-                    InterstitialAdDidFailWithError?.Invoke("No placement id");
+                    InterstitialAdDidFailWithError?.Invoke(error);
             });
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for the AdMob SDK (GoogleMobileAds.Api), the parts that src/ does not hold: a load fills
-// on the next frame unless the ad unit id is empty; a shown ad prints one line and closes.
+// on the next frame unless the ad unit id is empty or there is no network; a shown ad prints one
+// line and closes.
 using System;
 using UnityEngine;
 
@@ -33,11 +34,13 @@ namespace GoogleMobileAds.Api
         {
             Engine.posted.Add(() =>
             {
-                loaded = !string.IsNullOrEmpty(adUnitId);
+                string error = string.IsNullOrEmpty(adUnitId) ? "No ad unit id"
+                    : Application.internetReachability == NetworkReachability.NotReachable ? "No network" : null;
+                loaded = error == null;
                 if (loaded)
                     OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 else
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
             });
         }
 

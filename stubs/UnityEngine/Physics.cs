@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics, plain: bodies move by their velocity (no gravity), boxes are
 // axis-aligned in world space, and scripts get trigger and collision messages when boxes start to
-// overlap (trigger exit when they part). There is no collision response.
+// overlap, where they were placed or after a move (trigger exit when they part). There is no
+// collision response.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -54,10 +55,11 @@ namespace UnityEngine
     {
         internal static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
+        /// <summary>Tests the overlaps where the bodies were placed, moves them, and tests again.</summary>
         internal static void Step()
         {
-            var live = Engine.objects.Where(go => go.activeInHierarchy).ToList();
-            foreach (var body in live.SelectMany(go => go.components.OfType<Rigidbody>()))
+            Contacts();
+            foreach (var body in Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Rigidbody>()).ToList())
             {
                 if (body.moveTo.HasValue)
                     body.transform.position = body.moveTo.Value;
@@ -65,7 +67,12 @@ namespace UnityEngine
                     body.transform.position += body.velocity * Time.fixedDeltaTime;
                 body.moveTo = null;
             }
+            Contacts();
+        }
 
+        static void Contacts()
+        {
+            var live = Engine.objects.Where(go => go.activeInHierarchy).ToList();
             var boxes = live.SelectMany(go => go.components.OfType<BoxCollider>()).Where(c => c.enabled).OrderBy(c => c.id).ToList();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
