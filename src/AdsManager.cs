@@ -176,13 +176,14 @@ public class AdsManager : MonoBehaviour {
     {
 		try {
 			Debug.Log ("CARGANDO FACEBOOK");
+			if (interstitialFacebook != null) interstitialFacebook.Dispose ();
 			interstitialFacebook = new AudienceNetwork.InterstitialAd (interstitialFBId);
 			interstitialFacebook.Register (gameObject);
 			showingAdmob = false;
 			interstitialFacebook.InterstitialAdDidFailWithError = delegate(string error) {
 				Debug.Log ("Error cargando interstitial de FB");
 				showingAdmob = true;
-				RequestInterstitial ();
+				DOVirtual.DelayedCall (3f, RequestInterstitial);
 			};
 			interstitialFacebook.interstitialAdDidClose = delegate {
 				AdController.InterstitialShown = true;
@@ -258,6 +259,7 @@ public class AdsManager : MonoBehaviour {
 
 			showingAdmob = true;
 			string adUnitId = interstitialId;
+			if (interstitial != null) interstitial.Destroy ();
 			interstitial = new GoogleMobileAds.Api.InterstitialAd (adUnitId);
 
 			interstitial.OnAdLoaded += HandleInterstitialLoaded;
@@ -340,7 +342,7 @@ public class AdsManager : MonoBehaviour {
 
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-		RequestInterstitialFacebook ();
+		DOVirtual.DelayedCall (3f, RequestInterstitialFacebook);
     }
 
     public void HandleInterstitialOpened(object sender, EventArgs args) {

@@ -96,7 +96,7 @@ public class CarMovement : MonoBehaviour {
 
 	IEnumerator SpawnChars() {
 		var spawnNumber = Random.Range(0, 4);
-		var wfs = new WaitForSeconds(spawnNumber / 2);
+		var wfs = new WaitForSeconds(spawnNumber / 2f);
 		for (var i = 0; i < spawnNumber; i++) {
 			var spawningGo = chars[Random.Range(0, chars.Count)];
 			spawningGo.transform.SetParent(null);
@@ -249,19 +249,19 @@ public class CarMovement : MonoBehaviour {
 		_changeSpeedRate = ChangeSpeedRate + Mathf.Abs(MovSpeed / 5);
 		if (!_isBraking) {
 			if (_isThrottlePressed) {
-				MovSpeed += Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed += Time.deltaTime * _changeSpeedRate;
 			}
 			else {
-				MovSpeed -= Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed -= Time.deltaTime * _changeSpeedRate;
 				MovSpeed = Mathf.Max(0, MovSpeed);
 			}
 		}
 		else {
 			if (_isBrakePressed) {
-				MovSpeed -= Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed -= Time.deltaTime * _changeSpeedRate;
 			}
 			else {
-				MovSpeed += Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed += Time.deltaTime * _changeSpeedRate;
 				MovSpeed = Mathf.Min(0, MovSpeed);
 			}
 		}

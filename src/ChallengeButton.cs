@@ -21,6 +21,10 @@ public class ChallengeButton : MonoBehaviour {
         GameController.onChallengeComplete += CheckUnlock;
     }
 
+    void OnDestroy() {
+        GameController.onChallengeComplete -= CheckUnlock;
+    }
+
     void CheckUnlock () {
 	    if (id > 0) {
             if (button) {

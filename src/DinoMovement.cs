@@ -109,19 +109,19 @@ public class DinoMovement : MonoBehaviour {
 		_changeSpeedRate = ChangeSpeedRate + Mathf.Abs(MovSpeed / 5);
 		if (!_isBraking) {
 			if (_isThrottlePressed) {
-				MovSpeed += Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed += Time.deltaTime * _changeSpeedRate;
 			}
 			else {
-				MovSpeed -= Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed -= Time.deltaTime * _changeSpeedRate;
 				MovSpeed = Mathf.Max(0, MovSpeed);
 			}
 		}
 		else {
 			if (_isBrakePressed) {
-				MovSpeed -= Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed -= Time.deltaTime * _changeSpeedRate;
 			}
 			else {
-				MovSpeed += Time.fixedDeltaTime * _changeSpeedRate;
+				MovSpeed += Time.deltaTime * _changeSpeedRate;
 				MovSpeed = Mathf.Min(0, MovSpeed);
 			}
 		}

@@ -44,7 +44,7 @@ public class GameController : MonoBehaviour
 
     public void DebugFinish()
     {
-        onFinishGame();
+        if (onFinishGame != null) onFinishGame();
     }
 
     void Awake()

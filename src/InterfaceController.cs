@@ -142,7 +142,7 @@ public class InterfaceController : MonoBehaviour
             {
 				DOTween.CompleteAll();
 
-				if (GameStatus.playing || showingPanelType == Panels.Continue || showingPanelType == Panels.Completed)
+				if (GameStatus.playing || panelOpen && (showingPanelType == Panels.Continue || showingPanelType == Panels.Completed))
 				{
 					fromBack = true;
 					FinishGame();
@@ -409,6 +409,7 @@ public class InterfaceController : MonoBehaviour
         SoftBlackBackgroundg.raycastTarget = show;
 
         showingPanelType = Panels.Completed;
+        panelOpen = show;
         if (show)
         {
             CompletedPanel.SetActive(true);
@@ -509,6 +510,7 @@ public class InterfaceController : MonoBehaviour
     {
         if (fromBack)
         {
+            fromBack = false;
             DOVirtual.DelayedCall(.75f, () => {
                 ShowPanel(Panels.Challenges, true, true);
             });

@@ -22,8 +22,8 @@ public class LoadCrossadSystem : MonoBehaviour {
 	public static bool showingInterstitial;
 	public static bool showingSplashIcons;
 	public static bool showingExitIcons;
-	string[] interstitials;
-	string[] banners;
+	string[] interstitials = new string[0];
+	string[] banners = new string[0];
 	GlobalStateData GSD;
 	// Use this for initialization
 	void Start () {

@@ -2,7 +2,7 @@
  * Plays game sound effects from one persistent object. Short clips go through PlayOneShot on
  * motorAudioSource, so several can overlap. Two sounds instead start and stop the clip already set
  * on a dedicated AudioSource. Callers reach the object through Instance, which builds a bare
- * object with this component if none has woken yet.
+ * object with this component and its two audio sources, holding no clips, if none has woken yet.
  */
 using UnityEngine;
 using DG.Tweening;
@@ -38,6 +38,8 @@ public class SoundsManager : MonoBehaviour
             {
                 GameObject o = new GameObject("SoundsManager") ;
                 o.AddComponent<SoundsManager>();
+                _instance.motorAudioSource = o.AddComponent<AudioSource>();
+                _instance.atrasAudioSource = o.AddComponent<AudioSource>();
             }
             return _instance;
         }

@@ -62,7 +62,11 @@ public class LevelTests
     {
         Level("Level0");
         var bus = Play.Get<CarMovement>("Bus");
-        Play.Do("down W", "wait 1", "down D", "wait 0.3", "up D");
+        Time.timeScale = 0;
+        Play.Do("down W", "wait 1");
+        Assert.Equal(0, bus.MovSpeed);
+        Time.timeScale = 1;
+        Play.Do("wait 1", "down D", "wait 0.3", "up D");
         Assert.InRange(bus.transform.eulerAngles.y, 1, 90);
         Play.Do("up W", "wait 3", "click Bus/Brake");
         Assert.Equal("brake", Play.Get<Image>("Bus/Brake").sprite.name);

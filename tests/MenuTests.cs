@@ -84,6 +84,9 @@ public class MenuTests
         Play.Do("click Challenge1", "wait 2");
         Assert.Equal(ads + 1, Play.Count("interstitial bus_"));
         Assert.Equal("Level1", Play.Scene);
+        Play.Do("tap Escape", "wait 1.5");
+        GameController.Instance.CompleteChallenge(1);
+        Assert.True(Play.Get<Button>("Challenge1").interactable);
     }
 
     [Fact]
@@ -167,5 +170,11 @@ public class MenuTests
         Assert.False(Play.Find("MenuLevel0").activeSelf);
         Assert.True(Play.Find("ChallengesPanel").activeSelf);
         Assert.Equal(new Vector3(0, 0, -10), Play.Find("MainCamera").transform.position);
+        Play.Do("click CloseChallenges", "wait 1.5");
+        InterfaceController.Instance.StartGame(0);
+        Host.Run(2);
+        GameController.Instance.FinishGame(false);
+        Play.Do("wait 1.5", "click ContinueNo", "wait 2", "tap Escape", "wait 1.5");
+        Assert.True(Play.Find("CrossAdExitPanel").activeSelf);
     }
 }

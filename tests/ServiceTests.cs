@@ -136,9 +136,12 @@ public class ServiceTests
         Assert.Equal(1, Play.Count("Audience Network banner bus_fb_banner shown at BOTTOM"));
         Assert.Equal(0, Play.Count("AdMob banner"));
         Play.Start(online: false);
+        Assert.True(AdController.AdsPreloaded);
         Play.Do("click PlayDino", "wait 1");
-        Assert.Equal(1, Play.Count("Error cargando banner de FB No network"));
+        Assert.Equal(2, Play.Count("Error cargando banner de FB No network"));
         Assert.Equal(0, Play.Count("shown at"));
+        Assert.Equal(0, Play.Count("Exception"));
+        Assert.Equal(1, Play.Count("CARGANDO ADMOB"));
     }
 
     [Fact]
@@ -237,5 +240,8 @@ public class ServiceTests
         Assert.Equal(1, Play.Count("Sound: marchatras stopped"));
         Assert.Equal(1, Play.Count("Sound: motor stopped"));
         Assert.Equal(1, Play.Count(" at 0.6"));
+        Play.Start(toSplash: false);
+        SoundsManager.Instance.PlaySound(SoundsManager.sounds.motor);
+        Assert.Equal(1, Play.Count("Sound: (none) playing"));
     }
 }

@@ -80,5 +80,7 @@ namespace AudienceNetwork
             interstitialAdDidClose?.Invoke();
             return true;
         }
+
+        public void Dispose() { loaded = false; }
     }
 }

@@ -57,6 +57,7 @@ namespace GoogleMobileAds.Api
 
         protected void Closed() { OnAdClosed?.Invoke(this, EventArgs.Empty); }
         public bool IsLoaded() { return loaded; }
+        public void Destroy() { loaded = false; }
     }
 
     public class BannerView : Ad
@@ -72,7 +73,6 @@ namespace GoogleMobileAds.Api
         }
 
         public void LoadAd(AdRequest request) { Load(adUnitId); }
-        public void Destroy() { loaded = false; }
     }
 
     public class InterstitialAd : Ad

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour and
-// MonoBehaviour. A destroyed object equals null; messages are sent by Engine (Engine.cs).
+// MonoBehaviour. A destroyed object equals null, and activating or deactivating it throws; messages
+// are sent by Engine (Engine.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,6 +54,11 @@ namespace UnityEngine
         }
     }
 
+    public class MissingReferenceException : SystemException
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -85,6 +91,8 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed)
+                throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             if (active == value)
                 return;
             if (!value && activeInHierarchy)
