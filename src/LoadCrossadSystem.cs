@@ -202,13 +202,9 @@ public class LoadCrossadSystem : MonoBehaviour {
 		if (lines.Length >= 4) {
 			string[] values = lines [0].Split ('-');
 			if (values.Length == 3) {
-				string aux1 = values [0];
-				string aux2 = values [1];
-				string aux3 = values [2];
-
-				string[] values_aux1 = aux1.Split ('_');
-				string[] values_aux2 = aux2.Split ('_');
-				string[] values_aux3 = aux3.Split ('_');
+				string[] values_aux1 = values [0].Split ('_');
+				string[] values_aux2 = values [1].Split ('_');
+				string[] values_aux3 = values [2].Split ('_');
 
 
 				if (values_aux1.Length == 2) {
@@ -230,39 +226,24 @@ public class LoadCrossadSystem : MonoBehaviour {
 			string[] values2 = lines[1].Split('-');
 
 			if (values2.Length == 3) {
-				string referred1 = values2[0];
-				string referred2 = values2[1];
-				string referred3 = values2[2];
-
-				referredApps[0] = referred1;
-				referredApps[1] = referred2;
-				referredApps[2] = referred3;
+				referredApps[0] = values2[0];
+				referredApps[1] = values2[1];
+				referredApps[2] = values2[2];
 			}
 
 			string[] values3 = lines[2].Split('-');
 
 			if (values3.Length == 4)
 			{
-				string interstitial = values3[0];
-				string icon1 = values3[1];
-				string icon2 = values3[2];
-				string icon3 = values3[3];
-
-				sInter = interstitial;
-				iconNames[0] = icon1;
-				iconNames[1] = icon2;
-				iconNames[2] = icon3;
+				sInter = values3[0];
+				iconNames[0] = values3[1];
+				iconNames[1] = values3[2];
+				iconNames[2] = values3[3];
 			}
 
 			string[] crosses = lines [3].Split ('/');
 			if (crosses.Length == 2) {
-				string inter1 = crosses[0];
-				string banner1 = crosses[1];
-
-				interstitials = new string[4];
-				banners = new string[4];
-
-				interstitials = inter1.Split ('-');
+				interstitials = crosses[0].Split ('-');
 
 				PlayerPrefs.SetInt ("interstitial_Length", interstitials.Length);
 				GSD.inters = interstitials.Length;
@@ -274,7 +255,7 @@ public class LoadCrossadSystem : MonoBehaviour {
 					GSD.inters_str [i] = interstitials [i];
 				}
 
-				banners = banner1.Split ('-');
+				banners = crosses[1].Split ('-');
 
 				GSD.banners = banners.Length;
 				GSD.banners_str = new string[banners.Length];
