@@ -6,7 +6,7 @@ public class AspectRatioChecker : MonoBehaviour {
     float _aspectRatio;
 
 	void Awake () {
-        float ratio = Screen.width * 1f / Screen.height * 1f;
+        float ratio = (float)Screen.width / Screen.height;
 
         if (ratio > _aspectRatio + 0.01f || ratio < _aspectRatio - 0.01f)
         {

@@ -43,10 +43,10 @@ public class CameraController : MonoBehaviour {
 			float deltaSwipe = Input.GetAxis("Mouse X");
 
 			if (deltaSwipe > 0) {
-				transform.RotateAround(transform.root.position, Vector3.up, 1.0f * turnSpeed * Time.deltaTime);
+				transform.RotateAround(transform.root.position, Vector3.up, turnSpeed * Time.deltaTime);
 			}
 			else if (deltaSwipe < 0) {
-				transform.RotateAround(transform.root.position, Vector3.up, -1.0f * turnSpeed * Time.deltaTime);
+				transform.RotateAround(transform.root.position, Vector3.up, -turnSpeed * Time.deltaTime);
 			}
 		}
 		else if (Input.GetMouseButtonUp(0)) {
