@@ -90,30 +90,30 @@ public class FacebookManager : MonoBehaviour
     {
         // Each helper sends a fixed event name and stores the caller's string under one key, so
         // reports group by that value; level_tries adds a second key for the try count.
-        var tutParams = new Dictionary<string, object>();
-        tutParams["type"] = eventName;
-        FB.LogAppEvent("rewarded_success", parameters: tutParams);
+        var eventParams = new Dictionary<string, object>();
+        eventParams["type"] = eventName;
+        FB.LogAppEvent("rewarded_success", parameters: eventParams);
     }
 
     public static void RegisterPlayedBottle(string bottle)
     {
-        var tutParams = new Dictionary<string, object>();
-        tutParams["bottle"] = bottle;
-        FB.LogAppEvent("played_bottle", parameters: tutParams);
+        var eventParams = new Dictionary<string, object>();
+        eventParams["bottle"] = bottle;
+        FB.LogAppEvent("played_bottle", parameters: eventParams);
     }
 
     public static void RegisterUnlockedBottle(string bottle)
     {
-        var tutParams = new Dictionary<string, object>();
-        tutParams["bottle"] = bottle;
-        FB.LogAppEvent("unlocked_bottle", parameters: tutParams);
+        var eventParams = new Dictionary<string, object>();
+        eventParams["bottle"] = bottle;
+        FB.LogAppEvent("unlocked_bottle", parameters: eventParams);
     }
 
     public static void RegisterLevelTries(string level, string tries)
     {
-        var tutParams = new Dictionary<string, object>();
-        tutParams["level_number"] = level;
-        tutParams["tries"] = tries;
-        FB.LogAppEvent("level_tries", parameters: tutParams);
+        var eventParams = new Dictionary<string, object>();
+        eventParams["level_number"] = level;
+        eventParams["tries"] = tries;
+        FB.LogAppEvent("level_tries", parameters: eventParams);
     }
 }

@@ -144,15 +144,15 @@ public static class SaveItems
         return loadedCards[index];
     }
 
-    public static void SetChallenge(int index, int cards)
+    public static void SetChallenge(int index, int stars)
     {
         // Only raises progress, and never above 4. With 2 stored, 3 is saved, while 2, 1 or 5 are
         // ignored.
-        if (GetChallenge(index) >= cards || cards>4)
+        if (GetChallenge(index) >= stars || stars>4)
         {
             return;
         }
-        loadedChallenges[index] = cards;
+        loadedChallenges[index] = stars;
         Save();
     }
     
@@ -161,9 +161,9 @@ public static class SaveItems
         return loadedChallenges[index];
     }
 
-    public static void AddLevelTries(int index, int cards)
+    public static void AddLevelTries(int index, int tries)
     {
-        loadedLevelTries[index]+=cards;
+        loadedLevelTries[index]+=tries;
         Save();
     }
     

@@ -44,8 +44,8 @@ public class Updater : MonoBehaviour
 			if (_instance == null) 
 			{
                 // AddComponent runs Awake at once, which sets _instance before the return below.
-                GameObject de = new GameObject("Updater");
-				de.AddComponent<Updater> ();
+                GameObject go = new GameObject("Updater");
+				go.AddComponent<Updater> ();
 			}
 
 			return _instance;

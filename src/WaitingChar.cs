@@ -26,9 +26,9 @@ public class WaitingChar : MonoBehaviour
     {
         if(walk)
         {
-            Vector3 newRot = (target.transform.position - transform.position).normalized;
-            Quaternion conv = Quaternion.LookRotation(newRot);
-            transform.rotation = conv;
+            Vector3 newDir = (target.transform.position - transform.position).normalized;
+            Quaternion lookRotation = Quaternion.LookRotation(newDir);
+            transform.rotation = lookRotation;
             // Facing the target first means moving along local forward carries the character speed
             // units per second straight at it.
             transform.Translate(Vector3.forward * speed * Time.deltaTime,Space.Self);
